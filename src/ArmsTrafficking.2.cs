@@ -1,0 +1,178 @@
+using System;
+using System.Drawing;
+using System.Collections.Generic;
+using GTA;
+using GTA.Native;
+using GTA.Math;
+using NativeUI;
+using IFruitAddon2; //iFruit
+
+public partial class ArmsTrafficking : Script
+{
+    /// <summary>
+    /// relationship 0 spawns an enemy; any other value spawns an ally.
+    /// </summary>
+    private void SpawnGod(int relationship, int Case)
+    {
+        // A new Random on every spawn call is seeded from the clock, so calls made close together
+        // can draw the same values.
+        Random r = new Random();
+        WeaponHash[] arr2 = new WeaponHash[]{
+            (WeaponHash.AdvancedRifle),
+            (WeaponHash.BullpupRifle),
+            (WeaponHash.CarbineRifle),
+            (WeaponHash.SpecialCarbine)
+        };
+            
+        Vector3 position;
+        if (relationship == 0)
+        {
+            // Each war location owns four consecutive enemy spawn slots, e.g. casewarloc 2 picks
+            // an index from 8 to 11.
+            position = enemyspawns[r.Next(casewarloc * 4, (casewarloc * 4) + 4)];
+            // Rerolls until the spawn is at least 7 units from the player; if all four slots are
+            // that close, this loop never ends.
+            while(World.GetDistance(playerPed.Position, position) < 7f)
+            {
+                position = enemyspawns[r.Next(casewarloc * 4, (casewarloc * 4) + 4)];
+            }  
+        }
+        else
+        {
+            // Allied fighters all appear at the zone's single war point rather than at the spawn
+            // slots.
+            position = warzones[casewarloc];
+        }
+        // Each case owns three consecutive model names; the elite fighter takes the third, e.g.
+        // Case 1 uses index 5.
+        Ped gta5PirateSkin = World.CreatePed(model_names[(Case * 3) + 2], position);
+        gta5PirateSkin.Health = 999;
+        gta5PirateSkin.Armor = 200;
+        gta5PirateSkin.Accuracy = 95;
+        gta5PirateSkin.CanRagdoll = false;
+        gta5PirateSkin.AlwaysDiesOnLowHealth = false;
+        gta5PirateSkin.FiringPattern = FiringPattern.DelayFireByOneSec;
+            
+        int randweapon = r.Next(0, 4);
+        // The same weapon is given twice with 5000 rounds each time.
+        gta5PirateSkin.Weapons.Give(arr2[randweapon], 5000, true, true);
+        gta5PirateSkin.Weapons.Give(arr2[randweapon], 5000, true, true);
+        gta5PirateSkin.AddBlip();
+        gta5PirateSkin.CurrentBlip.Color = BlipColor.White;
+        if (relationship == 0)
+        {
+            Function.Call(Hash.SET_PED_RELATIONSHIP_GROUP_HASH, gta5PirateSkin.Handle, Enemygroup);
+            // With AlwaysKeepTask set, the fighter holds this combat task within 2000 units.
+            gta5PirateSkin.Task.FightAgainstHatedTargets(2000f);
+            gta5PirateSkin.AlwaysKeepTask = true;
+            enemy.Add(gta5PirateSkin);
+                
+        }
+        else
+        {
+            Function.Call(Hash.SET_PED_RELATIONSHIP_GROUP_HASH, gta5PirateSkin.Handle, playerRgroup);
+            gta5PirateSkin.Task.FightAgainstHatedTargets(2000f);
+            gta5PirateSkin.AlwaysKeepTask = true;
+            friendly.Add(gta5PirateSkin);
+            gta5PirateSkin.CurrentBlip.Sprite = BlipSprite.Rampage;
+            gta5PirateSkin.CurrentBlip.Color = BlipColor.White;
+
+        }
+    }
+    private void SpawnDrkPunk(int relationship, int Case)
+    {
+        Random r = new Random();
+        WeaponHash[] arr = new WeaponHash[]{
+            (WeaponHash.Bat),
+            (WeaponHash.Knife),
+            (WeaponHash.SNSPistol),
+            (WeaponHash.VintagePistol),
+            (WeaponHash.Pistol),
+            (WeaponHash.CombatPistol)
+        };
+        Vector3 position;
+        if (relationship == 0)
+        {
+            position = enemyspawns[r.Next(casewarloc * 4, (casewarloc * 4) + 4)];
+            while(World.GetDistance(playerPed.Position, position) < 7f)
+            {
+                position = enemyspawns[r.Next(casewarloc * 4, (casewarloc * 4) + 4)];
+            }  
+        }
+        else
+        {
+            position = warzones[casewarloc];
+        }
+        // The street fighter takes the first of the case's three models, e.g. Case 1 uses index 3.
+        Ped gta5PirateSkin = World.CreatePed(model_names[(Case * 3)], position);
+        gta5PirateSkin.Health = 100;
+        gta5PirateSkin.Armor = 100;
+        gta5PirateSkin.Accuracy = 10;
+        // Two random picks from six weapons can be the same; only the second is equipped.
+        gta5PirateSkin.Weapons.Give(arr[r.Next(0, 6)], 100, false, true);
+        gta5PirateSkin.Weapons.Give(arr[r.Next(0, 6)], 100, true, true);
+        gta5PirateSkin.AddBlip();
+        if (relationship == 0)
+        {
+            Function.Call(Hash.SET_PED_RELATIONSHIP_GROUP_HASH, gta5PirateSkin.Handle, Enemygroup);
+            gta5PirateSkin.Task.FightAgainstHatedTargets(2000f);
+            gta5PirateSkin.AlwaysKeepTask = true;
+            enemy.Add(gta5PirateSkin);
+        }
+        else
+        {
+            
+            Function.Call(Hash.SET_PED_RELATIONSHIP_GROUP_HASH, gta5PirateSkin.Handle, playerRgroup);
+            gta5PirateSkin.Task.FightAgainstHatedTargets(2000f);
+            gta5PirateSkin.AlwaysKeepTask = true;
+            friendly.Add(gta5PirateSkin);
+            gta5PirateSkin.CurrentBlip.Color = BlipColor.Blue;
+
+        }
+    }
+    private void end()
+    {
+        Friend = 100;
+        Foe = 100;
+        // 100 marks that no war location is selected.
+        casewarloc = 100;
+        Lastorder = 0;
+        Lastenemy = 0;
+        gangwarstarttime = 0;
+        canfriendlydeploy = true;
+        canenemydeploy = true;
+        gangwarready = false;
+        warstart = false;
+        warstop = false;
+        warInRange = false;
+        isContainercomplete = false;
+        money = 20000;
+        enemymoney = 30000;
+        totalenemykilled = 0;
+        View.CloseAllMenus();
+        for (int x = 0; x < friendly.Count; x++)
+        {
+            if (friendly[x] != null && friendly[x].Exists())
+            {
+                friendly[x].Task.ClearAll();
+                friendly[x].MarkAsNoLongerNeeded();
+                friendly[x].CurrentBlip.Remove();
+                // Removing at x and stepping x back keeps the next element from being skipped; a
+                // null or no-longer-existing entry is left in the list untouched.
+                friendly.RemoveAt(x);
+                x--;
+            }
+        }
+        for (int x = 0; x < enemy.Count; x++)
+        {
+            if (enemy[x] != null && enemy[x].Exists())
+            {
+                enemy[x].Task.ClearAll();
+                enemy[x].MarkAsNoLongerNeeded();
+                enemy[x].CurrentBlip.Remove();
+                enemy.RemoveAt(x);
+                x--;
+            }
+        }
+    }
+}
