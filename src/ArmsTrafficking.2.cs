@@ -5,7 +5,7 @@ using GTA;
 using GTA.Native;
 using GTA.Math;
 using NativeUI;
-using IFruitAddon2; //iFruit
+using iFruitAddon2; //iFruit
 
 public partial class ArmsTrafficking : Script
 {

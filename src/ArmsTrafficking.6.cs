@@ -793,7 +793,7 @@ public partial class ArmsTrafficking : Script
         sell.AddItem(AmmoAmountChoice);
 
         var sellw = new UIMenuItem("sell weapon", "select to sell the weapon.");
-        sellw.Activated += selling;
+        sellw.Activated += new SellHandler { SellChoice = SellChoice, AmmoAmountChoice = AmmoAmountChoice, owner = this }.OnItemSelected;
         sell.AddItem(sellw);
 
         sell.RefreshIndex();

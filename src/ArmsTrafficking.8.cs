@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using GTA.Math;
 using GTA.Native;
 using NativeUI;
-using iFruitContacts;
+using iFruitAddon2;
 
 public partial class ArmsTrafficking: Script {
   private int LastCase = 20;

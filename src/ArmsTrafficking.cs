@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using GTA;
 using GTA.Math;
 using GTA.Native;
-using iFruitContacts;
+using iFruitAddon2;
 using NativeUI;
 
 public partial class ArmsTrafficking : Script
@@ -58,7 +58,6 @@ public partial class ArmsTrafficking : Script
     Vehicle Van2;
     int waves;
     Vehicle GdRide0;
-    int player_group;
     bool isbltprf;
     Vehicle car;
     Ped driver;
@@ -76,6 +75,8 @@ public partial class ArmsTrafficking : Script
     UIMenuListItem InvestListItem;
     UIMenuListItem GangListItem;
     UIMenuListItem WarzoneListItem;
+    UIMenuListItem SellChoice;
+    UIMenuListItem AmmoAmountChoice;
     WeaponHash currentWpHash;
     Weapon currentWp;
 

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using iFruitAddon2;
 
-namespace Armsrunning
-{
     public partial class ArmsTrafficking : Script
     {
         private void OnKeyDown(object sender, KeyEventArgs e)
@@ -157,4 +155,3 @@ namespace Armsrunning
         }
 
         }
-    }
