@@ -350,9 +350,9 @@ public partial class ArmsTrafficking: Script {
       UI.ShowSubtitle("Meet the ~b~Dealer.", 10000);
       playerPed.Task.ClearAnimation("WORLD_HUMAN_CLIPBOARD", "WORLD_HUMAN_CLIPBOARD");
       // Set after everything above has spawned, so if a step throws, the dealer contact can still
-      // start a new deal. spooked and reintimes start fresh for each deal.
+      // start a new deal. spooked, dealtimed and reintimes start fresh for each deal.
       deal = true;
-      spooked = false;
+      spooked = false; dealtimed = false;
       reintimes = 0;
     }
 }

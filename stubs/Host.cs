@@ -28,7 +28,7 @@ namespace GTA
             UI.Reset();
             World.Reset();
             Game.GameTime = 0;
-            Ped ped = World.CreatePed(new Model("player_zero"), new Vector3(0f, 0f, 0f));
+            Ped ped = World.CreatePed(new Model("player_zero"), new Vector3(-100f, -1000f, 30f));
             ped.RelationshipGroup = World.AddRelationshipGroup("PLAYER");
             Game.Player = new Player(ped);
         }
