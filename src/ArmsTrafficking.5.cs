@@ -101,6 +101,7 @@ public partial class ArmsTrafficking : Script
                     sender.Checked = false;
                 }
             }
+            EnhAmmo = sender.Checked;
             // Only the weapon in hand is changed. Unticking sets its ammo to 10 rather than
             // restoring the earlier count.
             Game.Player.Character.Weapons.Current.Ammo =

@@ -85,10 +85,11 @@ public partial class ArmsTrafficking : Script{
 
     //add ammo to player
     void addammo(string wname, int ammo, int cost){
-        // The ammo count is added to what the ped already holds. The cost is not charged here.
+        // The ammo count is added to what the ped already holds, and the cost is charged.
         Function.Call(Hash.ADD_AMMO_TO_PED, playerPed, Function.Call<int>(Hash.GET_HASH_KEY, wname), ammo);
         Function.Call(Hash.SET_CURRENT_PED_WEAPON, playerPed, Function.Call<int>(Hash.GET_HASH_KEY, wname), true);
         GTA.UI.Notify("ammo bought");
+        Pay(cost);
     }
 
     void Pay(int cost)

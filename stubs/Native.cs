@@ -107,6 +107,18 @@ namespace GTA.Native
             Calls.Add(new NativeCall(hash, a));
             Ped ped = a.Length > 0 ? World.Find(a[0].AsInt()) as Ped : null;
             Player player = Game.Player;
+            try
+            {
+                return Answer(hash, a, ped, player);
+            }
+            catch (NullReferenceException) when (ped == null)
+            {
+                return null; // a ped native on an entity that is gone answers the default
+            }
+        }
+
+        static object Answer(Hash hash, InputArgument[] a, Ped ped, Player player)
+        {
             switch (hash)
             {
                 case Hash.GET_HASH_KEY: return (ulong)HashKey(a[0].AsString());

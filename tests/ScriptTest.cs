@@ -41,6 +41,37 @@ public abstract class ScriptTest
         foreach (string command in commands) Program.Run(command);
     }
 
+    /// <summary>Arranges a deal, walks to the dealer and opens his menu.</summary>
+    protected static void OpenShop()
+    {
+        Run("phone Arms Dealer", "goto blip", "wait 200", "key E");
+    }
+
+    /// <summary>The player steps out of the dealer's range, so that no bust comes while waiting.</summary>
+    protected static void StepAside() { Me.Position = Me.Position + new GTA.Math.Vector3(6f, 0f, 0f); }
+
+    /// <summary>In the open menu, moves to the item holding each text in turn and selects it (NumPad5).</summary>
+    protected static void Choose(params string[] path)
+    {
+        foreach (string text in path)
+        {
+            GoTo(text);
+            Run("key NumPad5");
+        }
+        Run("wait 100");
+    }
+
+    /// <summary>In the open menu, moves the selection to the item holding the text.</summary>
+    protected static void GoTo(string text)
+    {
+        Run("wait 100");
+        string[] items = ScriptDomain.Output.Last(l => l.StartsWith("[menu]")).Split('\n').Skip(1).ToArray();
+        int at = Array.FindIndex(items, l => l.StartsWith("  > "));
+        int to = Array.FindIndex(items, l => l.Contains(text));
+        Assert.True(to >= 0, text + " is not in the open menu");
+        for (int i = 0; i < (to - at + items.Length) % items.Length; i++) Run("key NumPad2");
+    }
+
     /// <summary>How many printed lines contain the text.</summary>
     protected static int Seen(string text) => ScriptDomain.Output.Count(l => l.Contains(text));
 
