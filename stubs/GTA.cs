@@ -604,7 +604,8 @@ namespace GTA
         public void AddMenu(Menu menu)
         {
             menus.Add(menu);
-            Draw();
+            lastDrawing = menu.Render();
+            ScriptDomain.Print(lastDrawing);
         }
 
         public void RemoveMenu(Menu menu) { menus.Remove(menu); }
