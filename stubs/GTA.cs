@@ -88,7 +88,7 @@ namespace GTA
         public int Handle { get; }
         public Model Model { get; }
         public virtual Vector3 Position { get => position; set => position = value; }
-        public float Heading { get; set; }
+        internal float Heading { get; }
         public int Health { get; set; } = 200;
         public int MaxHealth { get; set; } = 200;
         public bool IsDead => Health <= 0;
@@ -219,14 +219,11 @@ namespace GTA
 
         internal Tasks(Ped ped) { this.ped = ped; }
 
-        /// <summary>The name of the last task given, null after a clear.</summary>
-        public string Current { get; private set; }
-
-        public void LookAt(Entity target) { Current = "LookAt"; }
+        public void LookAt(Entity target) { }
         public void ClearAnimation(string dictionary, string name) { }
-        public void FightAgainstHatedTargets(float radius) { Current = "FightAgainstHatedTargets"; }
-        public void WanderAround() { Current = "WanderAround"; }
-        public void ClearAll() { StopDriving(); Current = null; }
+        public void FightAgainstHatedTargets(float radius) { }
+        public void WanderAround() { }
+        public void ClearAll() { StopDriving(); }
         public void ClearAllImmediately() { ClearAll(); }
 
         public void DriveTo(Vehicle vehicle, Vector3 target, float radius, float speed)
@@ -235,14 +232,12 @@ namespace GTA
             vehicle.DriveTarget = target;
             vehicle.DriveSpeed = speed;
             vehicle.DriveDriver = ped;
-            Current = "DriveTo";
         }
 
         public void LeaveVehicle()
         {
             StopDriving();
             ped.Position = ped.Position;
-            Current = "LeaveVehicle";
         }
 
         void StopDriving()
@@ -274,13 +269,11 @@ namespace GTA
     {
         internal Pickup(uint hash, Vector3 position, int amount)
         {
-            Hash = hash;
             Name = Function.TextOfHash(hash);
             Position = position;
             Amount = amount;
         }
 
-        public uint Hash { get; }
         public string Name { get; }
         public Vector3 Position { get; }
         public int Amount { get; }
@@ -336,9 +329,6 @@ namespace GTA
         {
             relationships[(group1, group2)] = relationship;
         }
-
-        public static Relationship GetRelationshipBetweenGroups(int group1, int group2) =>
-            relationships.TryGetValue((group1, group2), out Relationship r) ? r : Relationship.Neutral;
 
         internal static int NextHandle() => ++lastHandle;
 
@@ -469,7 +459,7 @@ namespace GTA
             Position = position;
         }
 
-        public string Caption { get; set; }
+        internal string Caption { get; }
     }
 
     public sealed class UIContainer : UIElement
@@ -480,11 +470,9 @@ namespace GTA
         {
             Position = position;
             Size = size;
-            Color = color;
         }
 
         public Size Size { get; set; }
-        public Color Color { get; set; }
         public List<UIElement> Items { get; } = new List<UIElement>();
 
         /// <summary>Prints the texts on one line when they differ from the last drawing.</summary>
@@ -571,9 +559,9 @@ namespace GTA
     {
         public Menu(string caption, IMenuItem[] items) { Caption = caption; Items = items; }
 
-        public string Caption { get; }
-        public IMenuItem[] Items { get; }
-        public int SelectedIndex { get; internal set; }
+        internal string Caption { get; }
+        internal IMenuItem[] Items { get; }
+        internal int SelectedIndex { get; set; }
         public Point Position { get; set; }
         public int Width { get; set; }
         public int HeaderHeight { get; set; }

@@ -43,11 +43,11 @@ namespace GTA.Native
         public static implicit operator InputArgument(Entity value) => new InputArgument((uint)value.Handle);
         public static implicit operator InputArgument(Player value) => new InputArgument((uint)value.Handle);
 
-        public int AsInt() => (int)(uint)raw;
-        public uint AsUInt() => (uint)raw;
+        internal int AsInt() => (int)(uint)raw;
+        internal uint AsUInt() => (uint)raw;
         public float AsFloat() => BitConverter.ToSingle(BitConverter.GetBytes((uint)raw), 0);
-        public bool AsBool() => raw != 0;
-        public string AsString() => text;
+        internal bool AsBool() => raw != 0;
+        internal string AsString() => text;
     }
 
     public sealed class NativeCall

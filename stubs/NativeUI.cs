@@ -23,7 +23,7 @@ namespace NativeUI
         public UIMenuItem(string text, string description) { Text = text; }
 
         public event ItemActivatedEvent Activated;
-        public string Text { get; set; }
+        internal string Text { get; }
 
         public void SetLeftBadge(BadgeStyle badge) { }
 
@@ -83,10 +83,10 @@ namespace NativeUI
         public event ListChangedEvent OnListChange;
         public event CheckboxChangeEvent OnCheckboxChange;
 
-        public string Title { get; }
-        public string Subtitle { get; }
+        internal string Title { get; }
+        internal string Subtitle { get; }
         public List<UIMenuItem> MenuItems { get; } = new List<UIMenuItem>();
-        public int CurrentSelection { get; set; }
+        internal int CurrentSelection { get; set; }
         public bool Visible { get; set; }
         public bool ControlDisablingEnabled { get; set; } = true;
         public bool MouseEdgeEnabled { get; set; } = true;

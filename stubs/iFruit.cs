@@ -12,7 +12,7 @@ namespace iFruitAddon2
         public iFruitContact(string name, int index) { Name = name; }
 
         public event ContactSelectedEvent Selected;
-        public string Name { get; }
+        internal string Name { get; }
 
         internal void OnSelected(iFruitContactCollection sender) { Selected?.Invoke(sender, this); }
     }
