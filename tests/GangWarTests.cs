@@ -17,12 +17,16 @@ public class GangWarTests : ScriptTest
         return (int.Parse(items[10]), int.Parse(items[11]), int.Parse(items[12]), int.Parse(items[13]), int.Parse(items[8]));
     }
 
+    /// <summary>The dealer's gang, the title of his menu as it opened.</summary>
+    static string DealerGang() =>
+        ScriptDomain.Output.Last(l => l.EndsWith(" | ~b~Categories\n  > [ ] Pay With Credit Card\n    Miscellaneous\n    Vehicles\n    Firearms\n    Start Gangwar")).Split('|')[0].Substring(7).Trim();
+
     /// <summary>Opens the Gang War menu with another gang than the dealer's as the enemy.</summary>
     static void OpenGangWarMenu()
     {
         OpenShop();
         Run("wait 100");
-        string dealer = ScriptDomain.Output.Last(l => l.EndsWith(" | ~b~Categories\n  > [ ] Pay With Credit Card\n    Miscellaneous\n    Vehicles\n    Firearms\n    Start Gangwar")).Split('|')[0].Substring(7).Trim();
+        string dealer = DealerGang();
         Choose("Start Gangwar");
         if (dealer == "The Lost MC") Run("key NumPad6");
     }
@@ -44,7 +48,7 @@ public class GangWarTests : ScriptTest
         Start();
         OpenShop();
         Run("wait 100");
-        string dealer = ScriptDomain.Output.Last(l => l.EndsWith("| ~b~Categories\n  > [ ] Pay With Credit Card\n    Miscellaneous\n    Vehicles\n    Firearms\n    Start Gangwar")).Split('|')[0].Substring(7).Trim();
+        string dealer = DealerGang();
         Choose("Start Gangwar");
         for (int i = 0; i < 11 && !ScriptDomain.Output.Last(l => l.StartsWith("[menu]")).Contains("> Enemy gang < " + dealer.Replace("Marabunta ", "") + " >"); i++)
             Run("key NumPad6", "wait 100");
