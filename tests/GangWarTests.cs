@@ -197,7 +197,7 @@ public class GangWarTests : ScriptTest
         string won = ScriptDomain.Output.Single(l => l.StartsWith("[subtitle] You WON! total gain: ~g~$"));
         Assert.Equal(money + int.Parse(won.Substring(won.IndexOf('$') + 1)) + 30000, Player.Money);
 
-        Run("goto blip", "wait 200", "key E");
+        BackToTheDealer();
         Choose("Start Gangwar", "Launch");
         Assert.Equal(2, Seen("gangwar ready"));
     }
@@ -227,7 +227,7 @@ public class GangWarTests : ScriptTest
         Choose("Quit the gangwar");
         AssertSeen("[subtitle] You LOST!");
         Assert.All(fighters, p => Assert.False(p.IsPersistent));
-        Run("goto blip", "wait 200", "key E");
+        BackToTheDealer();
         Choose("Start Gangwar", "Launch");
         Assert.Equal(2, Seen("gangwar ready"));
     }

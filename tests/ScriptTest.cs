@@ -44,8 +44,12 @@ public abstract class ScriptTest
     /// <summary>Arranges a deal, walks to the dealer and opens his menu.</summary>
     protected static void OpenShop()
     {
-        Run("phone Arms Dealer", "goto blip", "wait 200", "key E");
+        Run("phone Arms Dealer");
+        BackToTheDealer();
     }
+
+    /// <summary>Walks back to the dealer and opens his menu.</summary>
+    protected static void BackToTheDealer() { Run("goto blip", "wait 200", "key E"); }
 
     /// <summary>The player steps out of the dealer's range, so that no bust comes while waiting.</summary>
     protected static void StepAside() { Me.Position = Me.Position + new GTA.Math.Vector3(6f, 0f, 0f); }

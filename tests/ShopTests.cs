@@ -182,12 +182,12 @@ public class ShopTests : ScriptTest
         Run("wait 30000");
         AssertSeen("[notify] the ~b~guards ~w~have arrived!");
         Assert.Equal(3, Function.Calls.Count(c => c.Hash == Hash.SET_PED_AS_GROUP_MEMBER));
-        Run("goto blip", "wait 200", "key E");
+        BackToTheDealer();
         Choose("Miscellaneous", "Personal Protection");
         StepAside();
         Run("wait 30000");
         Assert.Equal(2, Seen("have arrived!"));
-        Run("goto blip", "wait 200", "key E");
+        BackToTheDealer();
         Choose("Miscellaneous", "Personal Protection");
         AssertSeen("[notify] maximum 6 guards.");
         Assert.Equal(100000 - 11200, Player.Money);
@@ -233,7 +233,7 @@ public class ShopTests : ScriptTest
         Assert.False(car.IsPersistent);
         Assert.False(car.IsInvincible);
         Assert.DoesNotContain(World.Peds, p => p.CurrentVehicle == car);
-        Run("goto blip", "wait 200", "key E");
+        BackToTheDealer();
         Choose("Vehicles", "Sanchez");
         Assert.Equal(2, Seen("is on the way!"));
     }
