@@ -226,6 +226,7 @@ namespace GTA
         public void ClearAll() { StopDriving(); }
         public void ClearAllImmediately() { ClearAll(); }
 
+        /// <summary>Puts the vehicle on a drive task; a ped not in it takes the wheel first.</summary>
         public void DriveTo(Vehicle vehicle, Vector3 target, float radius, float speed)
         {
             if (ped.CurrentVehicle != vehicle) ped.SetIntoVehicle(vehicle, VehicleSeat.Driver);

@@ -61,10 +61,13 @@ public class GangWarTests : ScriptTest
         Assert.Equal(0, Seen("gangwar ready"));
 
         Run("money 100000");
+        GoTo("Location");
+        Run("key NumPad4");
         Choose("Launch");
         Assert.Equal(70000, Player.Money);
         AssertSeen("[notify] gangwar ready, go to the ~r~location~w~.");
         Assert.Equal(BlipSprite.Rampage, WarBlip.Sprite);
+        Assert.Equal("-142.4 6308.1 31.6", WarBlip.Position.ToString()); // Paleto Bay
         Choose("Launch");
         AssertSeen("[notify] a gang war has already been set");
         Assert.Equal(70000, Player.Money);
@@ -75,7 +78,9 @@ public class GangWarTests : ScriptTest
     {
         Start();
         OpenGangWarMenu();
+        bool lost = DealerGang() != "The Lost MC";
         Choose("Launch");
+        Assert.Equal(lost ? "70.6 3599.5 39.6" : "89.9 -1837.8 25.5", WarBlip.Position.ToString()); // the enemy's own turf
         Run("goto blip", "wait 200");
         AssertSeen("[subtitle] press K to start a gang war");
         Player.WantedLevel = 2;
