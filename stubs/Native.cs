@@ -45,7 +45,7 @@ namespace GTA.Native
 
         internal int AsInt() => (int)(uint)raw;
         internal uint AsUInt() => (uint)raw;
-        public float AsFloat() => BitConverter.ToSingle(BitConverter.GetBytes((uint)raw), 0);
+        public float AsFloat() => Function.FloatOf(raw);
         internal bool AsBool() => raw != 0;
         internal string AsString() => text;
     }
@@ -73,7 +73,7 @@ namespace GTA.Native
             if (result is Vector3) return (T)result;
             ulong raw = result is ulong r ? r : 0;
             object value;
-            if (typeof(T) == typeof(float)) value = BitConverter.ToSingle(BitConverter.GetBytes((uint)raw), 0);
+            if (typeof(T) == typeof(float)) value = FloatOf(raw);
             else if (typeof(T) == typeof(bool)) value = raw != 0;
             else if (typeof(T) == typeof(uint)) value = (uint)raw;
             else if (typeof(T) == typeof(int)) value = (int)(uint)raw;
@@ -101,6 +101,7 @@ namespace GTA.Native
         internal static string TextOfHash(uint hash) => texts.TryGetValue(hash, out string text) ? text : "0x" + hash.ToString("X8");
 
         internal static ulong FloatBits(float value) => BitConverter.ToUInt32(BitConverter.GetBytes(value), 0);
+        internal static float FloatOf(ulong raw) => BitConverter.ToSingle(BitConverter.GetBytes((uint)raw), 0);
 
         static object Invoke(Hash hash, InputArgument[] a)
         {
