@@ -92,7 +92,8 @@ public partial class ArmsTrafficking : Script
                 Function.Call(Hash.SET_PLAYER_MAX_ARMOUR, player, 100);
                 UI.Notify("you lost the armor suit!");
             }
-            if (spooked) { spooked = false; deleteLost(); }
+            // The spooked dealer is let go too, so his damage check cannot spook him again.
+            if (spooked) { spooked = false; deleteLost(); Dealer = null; }
             if (bsActivated)
             {
                 Function.Call(Hash.SET_RUN_SPRINT_MULTIPLIER_FOR_PLAYER, player, 1f);

@@ -123,6 +123,14 @@ public class DealTests : ScriptTest
         Assert.Equal(7, World.Vehicles.Count);
         Run("key N", "wait 100");
         Assert.Equal(0, Seen("The deal was cancelled"));
+
+        // Dying ends his reinforcements once; after the respawn a new deal's dealer can be spooked again.
+        Run("hurt 1000", "wait 1000");
+        Assert.Equal(1, Seen("The dealer was spooked"));
+        Assert.Equal(7, World.Vehicles.Count);
+        Me.Health = 200;
+        Run("kill The Lost MC", "phone Arms Dealer", "goto blip", "wait 200", "shoot", "wait 100");
+        Assert.Equal(2, Seen("The dealer was spooked"));
     }
 
     [Fact]
