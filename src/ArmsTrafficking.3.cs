@@ -226,7 +226,7 @@ public partial class ArmsTrafficking : Script
                 Dealer.MarkAsNoLongerNeeded();
             }
         }
-        else if (Dealer != null && deal && Dealer.IsDead)
+        if (Dealer != null && deal && Dealer.IsDead)
         {
             CloseMenus(); deal = false;
             UI.Notify("The dealer is dead, reinforcements coming.", false);
@@ -365,7 +365,7 @@ public partial class ArmsTrafficking : Script
             // with the armour suit.
             if (playerPed.Armor <= 100)
             {
-                Function.Call(Hash.SET_PLAYER_WEAPON_DEFENSE_MODIFIER, player, 20);
+                Function.Call(Hash.SET_PLAYER_WEAPON_DEFENSE_MODIFIER, player, 20f);
             }
 
         }
@@ -505,10 +505,11 @@ public partial class ArmsTrafficking : Script
         }
         if (warstart)
         {
-            // Projected profit: the pot shrinks by 0.5 % for each ally alive. E.g. a total of
-            // 20000 with 10 allies gives 20000 - 1000 = 19000, minus the investment.
+            // Projected profit, as the win pays it: half the pot, less 0.5 % of it for each ally
+            // alive. E.g. a total of 20000 with 10 allies gives 20000 - 11000 = 9000, minus the
+            // investment.
             int total=money+enemymoney;
-            decimal dz = (decimal)(friendly.Count * total) / 200;
+            decimal dz = (decimal)((100 + friendly.Count) * total) / 200;
             int potenprofit= (int)(Math.Round((decimal)total - dz, 0, MidpointRounding.AwayFromZero))-investment;
             // reward is the payout on an enemy-money basis; when the profit falls below it, the
             // profit is shown in red.
@@ -539,11 +540,11 @@ public partial class ArmsTrafficking : Script
                    if(warstop)gContainer.Items[14]=new UIText( "final point reached.", new Point(200, 168), 0.4f, Color.LightGray, Font.Pricedown, true);
             }
            #region battle resources deployment
+           // One Random a frame serves the enemy's and the friendly auto-deploy rolls; two seeded
+           // from the clock in the same tick would give both sides the same roll.
+           System.Random rndm=new System.Random();
            if (Game.GameTime <= gangwarstarttime+wartime)
             {
-                // A new Random each frame is seeded from the clock, so calls within the same tick
-                // can give the same roll.
-                System.Random rndm=new System.Random();
                 if(canenemydeploy)
                 {
                     // Roll 0..140: 41/36/22/25/16 chances for assault, tactical, support, sniper
@@ -575,7 +576,6 @@ public partial class ArmsTrafficking : Script
            bool crslimit = (friendly.Count - enemy.Count) > 10 || friendly.Count > 25;
            if (autodeploy&&Game.GameTime>Lastorder+6000&&!crslimit&&!warstop&&canfriendlydeploy)
            {
-               System.Random rndm = new System.Random();
                int tempnum = rndm.Next(0, 141);
                if (tempnum <= 40) { SpawnAssault(1, Friend); money -= 700; UI.Notify("~b~assault ~w~deployed",false); }
                else if (tempnum > 40 && tempnum <= 76) { SpawnTactical(1, Friend); money -= 420; UI.Notify("~b~tactical ~w~deployed", false); }

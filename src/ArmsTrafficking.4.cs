@@ -265,9 +265,9 @@ public partial class ArmsTrafficking : Script {
 			// way.
 			driver.IsInvincible = true;
 			ignoregrp = World.AddRelationshipGroup("Ignore"); //To ensure that cops don't see anything
-			World.SetRelationshipBetweenGroups(Relationship.Hate, playerRgroup, ignoregrp);
-			// The driver's group respects the player's group, so the driver does not turn on the
-			// player.
+			World.SetRelationshipBetweenGroups(Relationship.Respect, playerRgroup, ignoregrp);
+			// The two groups respect each other, so neither the driver nor the player's guards
+			// turn on the other.
 			World.SetRelationshipBetweenGroups(Relationship.Respect, ignoregrp, playerRgroup);
 			Function.Call(Hash.SET_PED_RELATIONSHIP_GROUP_HASH, driver.Handle, ignoregrp);
 			// The car stops 10 units behind Veh0 along its forward vector, near dealLoc.

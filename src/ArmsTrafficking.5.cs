@@ -97,8 +97,9 @@ public partial class ArmsTrafficking : Script
                 {
                     UI.Notify("you can't afford it");
                     // Unticks the box when the purchase fails, so it does not stay checked without
-                    // payment.
+                    // payment, and leaves the weapon's ammo as it was.
                     sender.Checked = false;
+                    return;
                 }
             }
             EnhAmmo = sender.Checked;

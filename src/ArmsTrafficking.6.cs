@@ -431,7 +431,7 @@ public partial class ArmsTrafficking : Script
         };
         sgs.Add(AssaultShotGun);
 
-        var BullpupShotGun = new UIMenuItem("Bullpup Shotgun", "Advanced pump-action shotgun, known for it's unique bullpup design, and it's fine accuracy. \nweapon: $2000 ammo: $70");
+        var BullpupShotGun = new UIMenuItem("Bullpup Shotgun", "Advanced pump-action shotgun, known for it's unique bullpup design, and it's fine accuracy. \nweapon: $1700 ammo: $70");
         BullpupShotGun.Activated += (sender, args) =>
         {
             BuyTheWeapon("WEAPON_BULLPUPSHOTGUN", 1700, 70);
@@ -541,7 +541,7 @@ public partial class ArmsTrafficking : Script
         };
         sniperrifles.Add(SniperRifle);
 
-        var MarksmanR = new UIMenuItem("Marksman Rifle", "A semi-automatic EMR used by most campers. Sacifices accuracy and damage for fire rate and mobility. \nweapon: $1225 ammo: $68 ");
+        var MarksmanR = new UIMenuItem("Marksman Rifle", "A semi-automatic EMR used by most campers. Sacifices accuracy and damage for fire rate and mobility. \nweapon: $1125 ammo: $68 ");
         MarksmanR.Activated += (sender, args) =>
         {
             BuyTheWeapon("WEAPON_MARKSMANRIFLE", 1125, 68);

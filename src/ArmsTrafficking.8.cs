@@ -17,7 +17,6 @@ public partial class ArmsTrafficking: Script {
     Tick += OnTick;
     KeyDown += OnKeyDown;
     KeyUp += OnKeyUp;
-    // Settings must be loaded before the accuracy clamp below, which works on the loaded value.
     LoadSettings();
     contactList = new iFruitContactCollection();
     iFruitContact cancelCall = new iFruitContact("Arms Dealer", 25);
@@ -37,14 +36,6 @@ public partial class ArmsTrafficking: Script {
       UI.ShowSubtitle("Settings Loaded");
     };
     contactList.Add(settings);
-    // Holds the multiplier between 0.01 and 2, so 3.5 becomes 2 and 0 or a negative value becomes
-    // 0.01. It runs here after the first LoadSettings call only, not when settings are reloaded
-    // through the contact.
-    if (eaccuracy > 2f) {
-      eaccuracy = 2f;
-    } else if (eaccuracy <= 0f) {
-      eaccuracy = 0.01f;
-    }
     // Four spawn points per war zone, grouped in war zone order, so zone n's points sit at indices
     // 4n to 4n + 3 of these 44 entries. The warzones array below must keep the same zone order.
     enemyspawns = new Vector3[] {
@@ -86,6 +77,13 @@ public partial class ArmsTrafficking: Script {
     gangwar_start = config.GetValue<Keys>("GangWar", "gangwar_start_key", Keys.K);
     wartime = config.GetValue<int>("GangWar", "gangwar_min_time", 180000);
     eaccuracy = config.GetValue<float>("GangWar", "ai_accuracy_multiplier", 1f);
+    // Holds the multiplier between 0.01 and 2, so 3.5 becomes 2 and 0 or a negative value becomes
+    // 0.01. It runs on every load, the first one and a reload through the contact.
+    if (eaccuracy > 2f) {
+      eaccuracy = 2f;
+    } else if (eaccuracy <= 0f) {
+      eaccuracy = 0.01f;
+    }
     navup = config.GetValue<Keys>("General", "navigate_up", Keys.NumPad8);
     navdown = config.GetValue<Keys>("General", "navigate_down", Keys.NumPad2);
     navleft = config.GetValue<Keys>("General", "navigate_left", Keys.NumPad4);

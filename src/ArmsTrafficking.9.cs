@@ -147,10 +147,10 @@ public partial class ArmsTrafficking : Script
 
         public void OnCheckboxChanged(UIMenuCheckboxItem sender, bool check)
         {
-            // EnhAmmo follows the checkbox whether or not the charge succeeds; paid stays false
-            // until a charge goes through, so a later check charges again.
-            owner.EnhAmmo = check;
-            if (check)
+            // EnhAmmo follows the checkbox only once the upgrade is paid for or can be; paid stays
+            // false until a charge goes through, so a later check charges again.
+            owner.EnhAmmo = check && (paid || owner.CanAfford(5000));
+            if (owner.EnhAmmo)
             {
                 UI.Notify("~b~enhenced ammo ~w~aquired");
                 if (!paid && owner.CanAfford(5000)) {

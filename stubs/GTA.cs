@@ -331,6 +331,9 @@ namespace GTA
             relationships[(group1, group2)] = relationship;
         }
 
+        public static Relationship GetRelationshipBetweenGroups(int group1, int group2) =>
+            relationships.TryGetValue((group1, group2), out Relationship relationship) ? relationship : Relationship.Neutral;
+
         internal static int NextHandle() => ++lastHandle;
 
         internal static Entity Find(int handle) =>

@@ -95,7 +95,7 @@ public class GangWarTests : ScriptTest
         Assert.Equal(0, Player.WantedLevel);
         var panel = Panel();
         Assert.Equal((10, 10, 30000, 0), (panel.allies, panel.enemies, panel.money, panel.killed));
-        Assert.InRange(panel.profit, 18000 - 3000, 66000);
+        Assert.InRange(panel.profit, (48000 - 750) * 45 / 100 - 30000, 96000 * 45 / 100 - 30000); // 45 % of the pot with 10 allies, less the investment
     }
 
     [Fact]
@@ -158,12 +158,13 @@ public class GangWarTests : ScriptTest
         var after = Panel();
         Assert.Equal((before.money + 500, before.killed + 1), (after.money, after.killed));
 
-        // The profit shown is the pot (money and the enemy's funds) less 0.5 % an ally, less the investment.
-        int pot = (int)Math.Round((after.profit + 30000) * 200m / (200 - after.allies)) - after.money;
+        // The profit shown is what a win pays: half the pot (money and the enemy's funds) less 0.5 % of it
+        // an ally, less the investment.
+        int pot = (int)Math.Round((after.profit + 30000) * 200m / (100 - after.allies)) - after.money;
         Allies[0].ApplyDamage(10000, null);
         Run("wait 200");
         var last = Panel();
-        decimal expected = (last.money + pot + 700) * (200 - last.allies) / 200m - 30000;
+        decimal expected = (last.money + pot + 700) * (100 - last.allies) / 200m - 30000;
         Assert.Equal(after.allies - 1, last.allies);
         Assert.InRange(last.profit, expected - 2, expected + 2);
     }

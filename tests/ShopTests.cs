@@ -104,10 +104,11 @@ public class ShopTests : ScriptTest
     {
         Start();
         OpenShop();
-        Run("money 4999");
+        Run("money 4999", "give WEAPON_PISTOL 100");
         Choose("Miscellaneous", "Enhanced Ammunition");
         AssertSeen("[notify] you can't afford it");
         AssertSeen("  > [ ] Enhanced Ammunition");
+        Assert.Equal(100, Me.Weapons.Current.Ammo);
         Assert.Equal(1f, LastModifier(Hash.SET_PLAYER_WEAPON_DAMAGE_MODIFIER));
         Run("money 10000");
         Choose("Enhanced Ammunition");
@@ -140,6 +141,7 @@ public class ShopTests : ScriptTest
         Assert.Contains(Function.Calls, c => c.Hash == Hash._START_SCREEN_EFFECT);
         Assert.Equal(1.2f, LastModifier(Hash.SET_RUN_SPRINT_MULTIPLIER_FOR_PLAYER));
         Assert.Equal(1.2f, LastModifier(Hash.SET_SWIM_MULTIPLIER_FOR_PLAYER));
+        Assert.Equal(20f, LastModifier(Hash.SET_PLAYER_WEAPON_DEFENSE_MODIFIER));
         Assert.Equal(200, Me.MaxHealth);
         Assert.Contains(World.Pickups, p => p.Name == "PICKUP_HEALTH_STANDARD");
         Run("wait 4800");
@@ -226,6 +228,8 @@ public class ShopTests : ScriptTest
         Choose("Sanchez");
         AssertSeen("[notify] please wait for ~b~your order ~w~to arrive.");
         Assert.Equal(96000, Player.Money);
+        int ignore = World.RelationshipGroups.Single(g => g.Value == "Ignore").Key;
+        Assert.Equal(Relationship.Respect, World.GetRelationshipBetweenGroups(Me.RelationshipGroup, ignore));
         StepAside();
         Run("wait 30000");
         AssertSeen("[notify] your vehicle is here!");
