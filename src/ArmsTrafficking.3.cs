@@ -506,11 +506,10 @@ public partial class ArmsTrafficking : Script
         if (warstart)
         {
             // Projected profit, as the win pays it: half the pot, less 0.5 % of it for each ally
-            // alive. E.g. a total of 20000 with 10 allies gives 20000 - 11000 = 9000, minus the
-            // investment.
+            // alive. E.g. a total of 20000 with 10 allies gives 9000, minus the investment.
             int total=money+enemymoney;
-            decimal dz = (decimal)((100 + friendly.Count) * total) / 200;
-            int potenprofit= (int)(Math.Round((decimal)total - dz, 0, MidpointRounding.AwayFromZero))-investment;
+            decimal dz = (decimal)((100 - friendly.Count) * total) / 200;
+            int potenprofit= (int)(Math.Round(dz, 0, MidpointRounding.AwayFromZero))-investment;
             // reward is the payout on an enemy-money basis; when the profit falls below it, the
             // profit is shown in red.
             int reward = (int)(Math.Round((decimal)((100-friendly.Count) * enemymoney)/200, 0, MidpointRounding.AwayFromZero));

@@ -153,7 +153,7 @@ public partial class ArmsTrafficking : Script
             if (owner.EnhAmmo)
             {
                 UI.Notify("~b~enhenced ammo ~w~aquired");
-                if (!paid && owner.CanAfford(5000)) {
+                if (!paid) {
                     owner.Pay(5000);
                     paid = true;  
                 }
