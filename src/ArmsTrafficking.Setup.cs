@@ -306,12 +306,12 @@ public partial class ArmsTrafficking: Script {
       };
 
       // Clears a 25-unit radius around the meeting spot before the vehicle is spawned into it.
-      Function.Call((Hash)0xA56F01F3765B93A0, dealloc[CaseLocation].X, dealloc[CaseLocation].Y, dealloc[CaseLocation].Z, 25f, 1, 1, 1, 1); // CLEAR_AREA
+      Function.Call(Hash.CLEAR_AREA, dealloc[CaseLocation].X, dealloc[CaseLocation].Y, dealloc[CaseLocation].Z, 25f, 1, 1, 1, 1);
 
       Veh0 = World.CreateVehicle(dealer_vehs[CaseDealer], dealloc[CaseLocation], heading[CaseLocation]);
       // The mod kit has to be set before SetMod, or the armour upgrade two lines down is not
       // applied.
-      Function.Call((Hash)0x1F2AA07F00B3217A, Veh0.Handle, 0); // SET_VEHICLE_MOD_KIT
+      Function.Call(Hash.SET_VEHICLE_MOD_KIT, Veh0.Handle, 0);
 
       Veh0.SetMod(VehicleMod.Armor, 5, true);
       Veh0.PlaceOnGround();
@@ -339,7 +339,7 @@ public partial class ArmsTrafficking: Script {
       // Relationships are one-way, so neutrality is set in both directions.
       World.SetRelationshipBetweenGroups(Relationship.Neutral, playerRgroup, Tgroup);
       World.SetRelationshipBetweenGroups(Relationship.Neutral, Tgroup, playerRgroup);
-      Function.Call((Hash)0xC80A74AC829DDD92, Dealer.Handle, Tgroup); // SET_PED_RELATIONSHIP_GROUP_HASH
+      Function.Call(Hash.SET_PED_RELATIONSHIP_GROUP_HASH, Dealer.Handle, Tgroup);
 
       // Pauses this script for 1.5 seconds, so "Deal Arranged" appears while the calling subtitle
       // is still on screen.
