@@ -106,7 +106,7 @@ public partial class ArmsTrafficking : Script
             // Only the weapon in hand is changed. Unticking sets its ammo to 10 rather than
             // restoring the earlier count.
             Game.Player.Character.Weapons.Current.Ammo =
-                check ? Game.Player.Character.Weapons.Current.Ammo = 19999 : 10;
+                check ? 19999 : 10;
         };
         menuItems.Add(checkitem);
         item = new UIMenuItem("BullShark Testosterone $7500",
@@ -172,9 +172,7 @@ public partial class ArmsTrafficking : Script
         menuItems.Add(item);
         foreach (var b in menuItems)
         {
-            // Local copy of the loop variable, kept alongside the other list-to-menu loops.
-            var menuItem = b;
-            subMenu.AddItem(menuItem);
+            subMenu.AddItem(b);
         }
         // RefreshIndex runs after all items are added so the selection starts on the first entry.
         subMenu.RefreshIndex();
@@ -271,9 +269,8 @@ public partial class ArmsTrafficking : Script
         mainmenu.BindMenuToItem(subMenu, warButton);
         items.Add(warButton);
 
-        foreach (var item2 in items)
+        foreach (var b in items)
         {
-            var b = item2;
             mainmenu.AddItem(b);
         }
         mainmenu.RefreshIndex();

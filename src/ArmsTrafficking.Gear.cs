@@ -28,7 +28,7 @@ using iFruitAddon2;
                 {
                     Function.Call(Hash.SET_PLAYER_WEAPON_DEFENSE_MODIFIER, player, 20);
                 }
-                playerPed.MaxHealth = 200; ;
+                playerPed.MaxHealth = 200;
                 // The health pickup spawns 0.5 units above the player's position.
                 Function.Call(Hash.CREATE_AMBIENT_PICKUP, Function.Call<float>(Hash.GET_HASH_KEY, "PICKUP_HEALTH_STANDARD"), playerPed.Position.X, playerPed.Position.Y, playerPed.Position.Z + 0.5f, 0, 3000, 1, 0, 1);
                 Function.Call(Hash.SET_PLAYER_MELEE_WEAPON_DAMAGE_MODIFIER, player, 50);

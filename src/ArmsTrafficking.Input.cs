@@ -121,17 +121,9 @@ public partial class ArmsTrafficking : Script
         public GTA.MenuToggle toggle;
         public ArmsTrafficking owner;
 
-        public AutoDeployHandler()
-        {
-        }
-
         public void OnToggled(object sender, EventArgs args)
         {
-            GTA.MenuToggle menuToggle = sender as GTA.MenuToggle;
-            if (menuToggle == null)
-            {
-            }
-            else
+            if (sender is GTA.MenuToggle)
                 owner.autodeploy = toggle.Value;
         }
     }
@@ -140,10 +132,6 @@ public partial class ArmsTrafficking : Script
     {
         public bool paid;
         public ArmsTrafficking owner;
-
-        public EnhancedAmmoHandler()
-        {
-        }
 
         public void OnCheckboxChanged(UIMenuCheckboxItem sender, bool check)
         {
@@ -169,10 +157,6 @@ public partial class ArmsTrafficking : Script
         public UIMenuListItem AmmoAmountChoice;
         public ArmsTrafficking owner;
 
-        public SellHandler()
-        {
-        }
-
         public void OnItemSelected(UIMenu sendermenu, UIMenuItem item)
         {
             if (SellChoice.Index == 0)
@@ -197,8 +181,7 @@ public partial class ArmsTrafficking : Script
                     // otherwise nothing happens and no message is shown.
                     if (!(num - (int)AmmoAmountChoice.IndexToItem(AmmoAmountChoice.Index) < 0))
                     {
-                        Weapon currentWp = owner.currentWp;
-                        currentWp.Ammo = (int)(num - (int)AmmoAmountChoice.IndexToItem(AmmoAmountChoice.Index));
+                        owner.currentWp.Ammo = num - (int)AmmoAmountChoice.IndexToItem(AmmoAmountChoice.Index);
                         // Price is the chosen amount times ammoprice, truncated to an int: 30
                         // rounds at 2.5 gives 75.
                         int tempprice = (int)((float)AmmoAmountChoice.IndexToItem(AmmoAmountChoice.Index) * owner.ammoprice);

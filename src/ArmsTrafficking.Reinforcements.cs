@@ -42,7 +42,7 @@ public partial class ArmsTrafficking : Script {
 
 		// Clears a 10-unit radius around the spawn point before the van is created there, so it
 		// does not spawn into other vehicles or peds.
-		Function.Call(Hash.CLEAR_AREA, (float)Offv2.X, (float)Offv2.Y, (float)Offv2.Z, (float)10.0f, 1, 1, 1, 1);
+		Function.Call(Hash.CLEAR_AREA, Offv2.X, Offv2.Y, Offv2.Z, 10.0f, 1, 1, 1, 1);
 
 
 		Van2 = World.CreateVehicle(bad_trun_names[CaseDealer], Offv2, Angles[CaseLocation]);
@@ -163,7 +163,7 @@ public partial class ArmsTrafficking : Script {
 
 		String[] vehl = { "gburrito", "baller", "fugitive", "sultan", "mesa3", "emperor", "emperor", "intruder", "emperor", "kuruma", "crusader" };
 
-		Function.Call(Hash.CLEAR_AREA, (float)Offv3.X, (float)Offv3.Y, (float)Offv3.Z, (float)10.0f, 1, 1, 1, 1);
+		Function.Call(Hash.CLEAR_AREA, Offv3.X, Offv3.Y, Offv3.Z, 10.0f, 1, 1, 1, 1);
 
 		GdRide0 = World.CreateVehicle(vehl[CaseDealer], Offv3, Angles[CaseLocation]);
 		Function.Call(Hash.SET_VEHICLE_DOORS_LOCKED, GdRide0.Handle, 0);
@@ -244,7 +244,7 @@ public partial class ArmsTrafficking : Script {
 			UI.Notify("your ~b~vehicle ~w~is on the way!", false);
 
 
-			Function.Call(Hash.CLEAR_AREA, (float)Offv3.X, (float)Offv3.Y, (float)Offv3.Z, (float)5.0f, 1, 1, 1, 1);
+			Function.Call(Hash.CLEAR_AREA, Offv3.X, Offv3.Y, Offv3.Z, 5.0f, 1, 1, 1, 1);
 
 			// The heading is taken from Angles[CaseDealer], while the other spawns use
 			// Angles[CaseLocation].

@@ -94,11 +94,10 @@ public partial class ArmsTrafficking : Script{
 
     void Pay(int cost)
     {
-        int currentMoney = player.Money;
         // On card, money is left unchanged and only the sound plays, so card purchases cost
         // nothing in hand.
         if (!IsCreditCard){
-            player.Money = currentMoney - cost;
+            player.Money -= cost;
             Function.Call(Hash.PLAY_SOUND_FRONTEND, -1, "PICK_UP", "HUD_FRONTEND_DEFAULT_SOUNDSET", false);
         }
         else{
@@ -210,8 +209,7 @@ public partial class ArmsTrafficking : Script{
     /// Adds with no upper limit, and a negative price takes money away.
     /// </summary>
     void Sell(int price){
-        int currentMoney = player.Money;
-        player.Money = currentMoney + price;
+        player.Money += price;
     }
 
     /// <summary>

@@ -18,10 +18,10 @@ public partial class ArmsTrafficking : Script
         // can draw the same values.
         Random r = new Random();
         WeaponHash[] arr2 = new WeaponHash[]{
-            (WeaponHash.AdvancedRifle),
-            (WeaponHash.BullpupRifle),
-            (WeaponHash.CarbineRifle),
-            (WeaponHash.SpecialCarbine)
+            WeaponHash.AdvancedRifle,
+            WeaponHash.BullpupRifle,
+            WeaponHash.CarbineRifle,
+            WeaponHash.SpecialCarbine
         };
             
         Vector3 position;
@@ -83,12 +83,12 @@ public partial class ArmsTrafficking : Script
     {
         Random r = new Random();
         WeaponHash[] arr = new WeaponHash[]{
-            (WeaponHash.Bat),
-            (WeaponHash.Knife),
-            (WeaponHash.SNSPistol),
-            (WeaponHash.VintagePistol),
-            (WeaponHash.Pistol),
-            (WeaponHash.CombatPistol)
+            WeaponHash.Bat,
+            WeaponHash.Knife,
+            WeaponHash.SNSPistol,
+            WeaponHash.VintagePistol,
+            WeaponHash.Pistol,
+            WeaponHash.CombatPistol
         };
         Vector3 position;
         if (relationship == 0)

@@ -701,14 +701,14 @@ public partial class ArmsTrafficking : Script
         string iggo = "Not a question, dude. Get the VIP first";
         // The description is chosen once, when the menu is built. Gaining or losing the incendiary
         // later does not change this text until the menu is rebuilt.
-        if (GTA.Native.Function.Call<bool>(GTA.Native.Hash.HAS_PED_GOT_WEAPON, playerPed, GTA.Native.Function.Call<int>(GTA.Native.Hash.GET_HASH_KEY, "WEAPON_INCENDIARY")))
+        if (Function.Call<bool>(Hash.HAS_PED_GOT_WEAPON, playerPed, Function.Call<int>(Hash.GET_HASH_KEY, "WEAPON_INCENDIARY")))
             iggo = "An enhanced incendiary device used by law enforcements. VIP only.";
         var Incendiary = new UIMenuItem("Incendiary x5" + "  $750", iggo);
         Incendiary.Activated += (sender, args) =>
         {
             // Checked again at selection time. For a player without the incendiary, nothing
             // happens because BuyMelee is never called.
-            if (GTA.Native.Function.Call<bool>(GTA.Native.Hash.HAS_PED_GOT_WEAPON, playerPed, GTA.Native.Function.Call<int>(GTA.Native.Hash.GET_HASH_KEY, "WEAPON_INCENDIARY")))
+            if (Function.Call<bool>(Hash.HAS_PED_GOT_WEAPON, playerPed, Function.Call<int>(Hash.GET_HASH_KEY, "WEAPON_INCENDIARY")))
                 BuyMelee("WEAPON_INCENDIARY", 750);
         };
         throwns.Add(Incendiary);

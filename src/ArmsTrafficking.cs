@@ -103,7 +103,6 @@ public partial class ArmsTrafficking : Script
     int Tgroup;
     int playerRgroup;
     string dtitle;
-    static ItemActivatedEvent i;
     /// <summary>
     /// Builds the gang war panel once; isContainercomplete stops later calls from adding the texts
     /// a second time.
