@@ -48,12 +48,12 @@ public partial class ArmsTrafficking : Script
         {
             if (warInRange && gangwarready && !warstart)
             {
-                nego.Remove();
+                warblip.Remove();
                 // warstart blocks this block from running again until the war is reset.
                 warstart = true;
                 gangwarready = false;
                 warstop = false;
-                negospawned = false;
+                warblipspawned = false;
                 autodeploy = false;
                 SoldierMenu();
                 UI.Notify("Press " + gangwar_menu + " to select soldiers to deploy");

@@ -29,7 +29,7 @@ public partial class ArmsTrafficking : Script {
 			"enduro", "akuma", "sanchez" };
 		// Indexed directly by CaseDealer, so this array and LostColors need one entry per dealer
 		// (11, for CaseDealer 0..10).
-		String[] bad_trun_names = { "gburrito", "baller", "dubsta", "ingot", "mesa3", "cavalcade", "cavalcade", "intruder", "emperor", "kuruma", "crusader" };
+		String[] van_names = { "gburrito", "baller", "dubsta", "ingot", "mesa3", "cavalcade", "cavalcade", "intruder", "emperor", "kuruma", "crusader" };
 		VehicleColor[] LostColors = { VehicleColor.MatteBlack, VehicleColor.MetallicPurple, VehicleColor.MetallicBlack, VehicleColor.EpsilonBlue, VehicleColor.MatteDesertTan, VehicleColor.MetallicRaceYellow, VehicleColor.Green, VehicleColor.MetallicBlack, VehicleColor.MetallicBlueSilver, VehicleColor.MetallicSteelGray, VehicleColor.MatteDesertTan };
 		Random rnd = new Random();
 
@@ -45,7 +45,7 @@ public partial class ArmsTrafficking : Script {
 		Function.Call(Hash.CLEAR_AREA, Offv2.X, Offv2.Y, Offv2.Z, 10.0f, 1, 1, 1, 1);
 
 
-		Van2 = World.CreateVehicle(bad_trun_names[CaseDealer], Offv2, Angles[CaseLocation]);
+		Van2 = World.CreateVehicle(van_names[CaseDealer], Offv2, Angles[CaseLocation]);
 		Function.Call(Hash.SET_VEHICLE_DOORS_LOCKED, Van2.Handle, 0);
 
 		Van2.SetMod(VehicleMod.Armor, 5, true);

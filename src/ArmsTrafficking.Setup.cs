@@ -19,8 +19,8 @@ public partial class ArmsTrafficking: Script {
     KeyUp += OnKeyUp;
     LoadSettings();
     contactList = new iFruitContactCollection();
-    iFruitContact cancelCall = new iFruitContact("Arms Dealer", 25);
-    cancelCall.Selected += (parent, item) => {
+    iFruitContact dealerCall = new iFruitContact("Arms Dealer", 25);
+    dealerCall.Selected += (parent, item) => {
       // The deal flag blocks a second arrangement while one is active. arrange sets it only at its
       // very end.
       if (!deal) {
@@ -29,7 +29,7 @@ public partial class ArmsTrafficking: Script {
         UI.ShowSubtitle("Stop calling me and get your ass over here!");
       }
     };
-    contactList.Add(cancelCall);
+    contactList.Add(dealerCall);
     iFruitContact settings = new iFruitContact("Load Settings", 24);
     settings.Selected += (parent, item) => {
       LoadSettings();
@@ -168,7 +168,7 @@ public partial class ArmsTrafficking: Script {
     };
     private bool InRange = false, spooked = false, dealtimed = false;
     /// <summary>
-    /// Three models per faction, in the same order as the dlpos names in arrange, for 33 in all.
+    /// Three models per faction, in the same order as gang_names in arrange, for 33 in all.
     /// The repeated names keep each faction at three entries.
     /// </summary>
     private string[] model_names = {
@@ -187,7 +187,7 @@ public partial class ArmsTrafficking: Script {
     private bool arrived = false;
     private int Friend = 100, Foe = 100, casewarloc = 100, Lastorder = 0;
     private int lastrein = 0, Lastenemy = 0, gangwarstarttime = 0, reintimes = 0;
-    private bool negospawned = false;
+    private bool warblipspawned = false;
     private List<Ped> Guards = new List<Ped>();
     private bool available = true, assigned = false, delivered = true;
 
@@ -239,8 +239,8 @@ public partial class ArmsTrafficking: Script {
       var random = new Random();
       // Next(0, 110) yields 0 to 109, and dividing by 10 gives a case from 0 to 10 (109 / 10 =
       // 10). That is one index per entry of the eleven-entry arrays below.
-      int Random = random.Next(0, 110);
-      CaseDealer = Random / 10; // cases selection
+      int roll = random.Next(0, 110);
+      CaseDealer = roll / 10; // cases selection
       // The inner calls pick a lower bound of 0 to 99 and an exclusive upper bound of 200 to 254,
       // so rn lands between 0 and 253 and the bust window is always reachable. For example, bounds
       // of 40 and 230 give 40 to 229.
@@ -251,13 +251,13 @@ public partial class ArmsTrafficking: Script {
       } else {
         IsBust = false;
       }
-      string[] dlpos = {
+      string[] gang_names = {
         "The Lost MC", "Ballas", "LS Triads", "Aztecas", "Merryweather",
         "LS Vagos", "The Families", "Armenian Mob", "Marabunta Grande",
         "Kkangpae", "U.S. Military"
       };
-      dtitle = dlpos[CaseDealer];
-      // Location and dealer share one index, so dlpos, dealloc, heading, dealer_vehs and color
+      dtitle = gang_names[CaseDealer];
+      // Location and dealer share one index, so gang_names, dealloc, heading, dealer_vehs and color
       // must all keep eleven entries in the same gang order.
       CaseLocation = CaseDealer;
       UI.ShowSubtitle("Calling Dealer...", 2000);
@@ -323,7 +323,7 @@ public partial class ArmsTrafficking: Script {
       Vector3 dealer = new Vector3(-1.2f, -2f, 0f);
       Vector3 dl = Veh0.GetOffsetInWorldCoords(dealer);
       // Each case owns two consecutive dealer models and the upper bound is exclusive, so case 3
-      // picks index 6 or 7. The dealers array must therefore hold exactly 22 names in dlpos order.
+      // picks index 6 or 7. The dealers array must therefore hold exactly 22 names in gang_names order.
       // The heading is not normalised, so 24.534 becomes -155.466.
       Dealer = World.CreatePed(dealers[random.Next(CaseDealer * 2, CaseDealer * 2 + 2)], dl, heading[CaseLocation] - 180);
       Dealer.Armor = 100;

@@ -17,7 +17,7 @@ public partial class ArmsTrafficking : Script
         // A new Random on every spawn call is seeded from the clock, so calls made close together
         // can draw the same values.
         Random r = new Random();
-        WeaponHash[] arr2 = new WeaponHash[]{
+        WeaponHash[] westor = new WeaponHash[]{
             WeaponHash.AdvancedRifle,
             WeaponHash.BullpupRifle,
             WeaponHash.CarbineRifle,
@@ -45,44 +45,44 @@ public partial class ArmsTrafficking : Script
         }
         // Each case owns three consecutive model names; the elite fighter takes the third, e.g.
         // Case 1 uses index 5.
-        Ped gta5PirateSkin = World.CreatePed(model_names[(Case * 3) + 2], position);
-        gta5PirateSkin.Health = 999;
-        gta5PirateSkin.Armor = 200;
-        gta5PirateSkin.Accuracy = 95;
-        gta5PirateSkin.CanRagdoll = false;
-        gta5PirateSkin.AlwaysDiesOnLowHealth = false;
-        gta5PirateSkin.FiringPattern = FiringPattern.DelayFireByOneSec;
+        Ped soldier = World.CreatePed(model_names[(Case * 3) + 2], position);
+        soldier.Health = 999;
+        soldier.Armor = 200;
+        soldier.Accuracy = 95;
+        soldier.CanRagdoll = false;
+        soldier.AlwaysDiesOnLowHealth = false;
+        soldier.FiringPattern = FiringPattern.DelayFireByOneSec;
             
         int randweapon = r.Next(0, 4);
         // The same weapon is given twice with 5000 rounds each time.
-        gta5PirateSkin.Weapons.Give(arr2[randweapon], 5000, true, true);
-        gta5PirateSkin.Weapons.Give(arr2[randweapon], 5000, true, true);
-        gta5PirateSkin.AddBlip();
-        gta5PirateSkin.CurrentBlip.Color = BlipColor.White;
+        soldier.Weapons.Give(westor[randweapon], 5000, true, true);
+        soldier.Weapons.Give(westor[randweapon], 5000, true, true);
+        soldier.AddBlip();
+        soldier.CurrentBlip.Color = BlipColor.White;
         if (relationship == 0)
         {
-            Function.Call(Hash.SET_PED_RELATIONSHIP_GROUP_HASH, gta5PirateSkin.Handle, Enemygroup);
+            Function.Call(Hash.SET_PED_RELATIONSHIP_GROUP_HASH, soldier.Handle, Enemygroup);
             // With AlwaysKeepTask set, the fighter holds this combat task within 2000 units.
-            gta5PirateSkin.Task.FightAgainstHatedTargets(2000f);
-            gta5PirateSkin.AlwaysKeepTask = true;
-            enemy.Add(gta5PirateSkin);
+            soldier.Task.FightAgainstHatedTargets(2000f);
+            soldier.AlwaysKeepTask = true;
+            enemy.Add(soldier);
                 
         }
         else
         {
-            Function.Call(Hash.SET_PED_RELATIONSHIP_GROUP_HASH, gta5PirateSkin.Handle, playerRgroup);
-            gta5PirateSkin.Task.FightAgainstHatedTargets(2000f);
-            gta5PirateSkin.AlwaysKeepTask = true;
-            friendly.Add(gta5PirateSkin);
-            gta5PirateSkin.CurrentBlip.Sprite = BlipSprite.Rampage;
-            gta5PirateSkin.CurrentBlip.Color = BlipColor.White;
+            Function.Call(Hash.SET_PED_RELATIONSHIP_GROUP_HASH, soldier.Handle, playerRgroup);
+            soldier.Task.FightAgainstHatedTargets(2000f);
+            soldier.AlwaysKeepTask = true;
+            friendly.Add(soldier);
+            soldier.CurrentBlip.Sprite = BlipSprite.Rampage;
+            soldier.CurrentBlip.Color = BlipColor.White;
 
         }
     }
     private void SpawnDrkPunk(int relationship, int Case)
     {
         Random r = new Random();
-        WeaponHash[] arr = new WeaponHash[]{
+        WeaponHash[] westor = new WeaponHash[]{
             WeaponHash.Bat,
             WeaponHash.Knife,
             WeaponHash.SNSPistol,
@@ -104,29 +104,29 @@ public partial class ArmsTrafficking : Script
             position = warzones[casewarloc];
         }
         // The street fighter takes the first of the case's three models, e.g. Case 1 uses index 3.
-        Ped gta5PirateSkin = World.CreatePed(model_names[(Case * 3)], position);
-        gta5PirateSkin.Health = 100;
-        gta5PirateSkin.Armor = 100;
-        gta5PirateSkin.Accuracy = 10;
+        Ped soldier = World.CreatePed(model_names[(Case * 3)], position);
+        soldier.Health = 100;
+        soldier.Armor = 100;
+        soldier.Accuracy = 10;
         // Two random picks from six weapons can be the same; only the second is equipped.
-        gta5PirateSkin.Weapons.Give(arr[r.Next(0, 6)], 100, false, true);
-        gta5PirateSkin.Weapons.Give(arr[r.Next(0, 6)], 100, true, true);
-        gta5PirateSkin.AddBlip();
+        soldier.Weapons.Give(westor[r.Next(0, 6)], 100, false, true);
+        soldier.Weapons.Give(westor[r.Next(0, 6)], 100, true, true);
+        soldier.AddBlip();
         if (relationship == 0)
         {
-            Function.Call(Hash.SET_PED_RELATIONSHIP_GROUP_HASH, gta5PirateSkin.Handle, Enemygroup);
-            gta5PirateSkin.Task.FightAgainstHatedTargets(2000f);
-            gta5PirateSkin.AlwaysKeepTask = true;
-            enemy.Add(gta5PirateSkin);
+            Function.Call(Hash.SET_PED_RELATIONSHIP_GROUP_HASH, soldier.Handle, Enemygroup);
+            soldier.Task.FightAgainstHatedTargets(2000f);
+            soldier.AlwaysKeepTask = true;
+            enemy.Add(soldier);
         }
         else
         {
             
-            Function.Call(Hash.SET_PED_RELATIONSHIP_GROUP_HASH, gta5PirateSkin.Handle, playerRgroup);
-            gta5PirateSkin.Task.FightAgainstHatedTargets(2000f);
-            gta5PirateSkin.AlwaysKeepTask = true;
-            friendly.Add(gta5PirateSkin);
-            gta5PirateSkin.CurrentBlip.Color = BlipColor.Blue;
+            Function.Call(Hash.SET_PED_RELATIONSHIP_GROUP_HASH, soldier.Handle, playerRgroup);
+            soldier.Task.FightAgainstHatedTargets(2000f);
+            soldier.AlwaysKeepTask = true;
+            friendly.Add(soldier);
+            soldier.CurrentBlip.Color = BlipColor.Blue;
 
         }
     }

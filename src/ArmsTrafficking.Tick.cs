@@ -337,13 +337,11 @@ public partial class ArmsTrafficking : Script
             {
                 // The bar height shrinks linearly from 104 px to 0 as the effect runs out; e.g.
                 // bstime 30000 with 15000 ms elapsed gives 52.
-                decimal a = (decimal)(bstime - (Game.GameTime - acttime)) * 104 / bstime;
+                int barheight = (int)Math.Round((decimal)(bstime - (Game.GameTime - acttime)) * 104 / bstime, 0, MidpointRounding.AwayFromZero);
 
-                int b = (int)(Math.Round(a, 0, MidpointRounding.AwayFromZero));
-
-                bsCtner.Size = new System.Drawing.Size(new System.Drawing.Point(10, b));
+                bsCtner.Size = new System.Drawing.Size(new System.Drawing.Point(10, barheight));
                 // The label is kept vertically centred in the shrinking bar.
-                bsCtner.Items[0].Position = new Point(5, b / 2 - 10);
+                bsCtner.Items[0].Position = new Point(5, barheight / 2 - 10);
             }
         }
         #endregion
@@ -478,16 +476,16 @@ public partial class ArmsTrafficking : Script
         #endregion
 
         #region front line impletment
-        // negospawned makes the area clear and the blip happen once per prepared war.
-        if(gangwarready&&!warstart&&!negospawned)
+        // warblipspawned makes the area clear and the blip happen once per prepared war.
+        if(gangwarready&&!warstart&&!warblipspawned)
         {
             UI.Notify("gangwar ready, go to the ~r~location~w~.",false);
             
             Function.Call(Hash.CLEAR_AREA, warzones[casewarloc].X, warzones[casewarloc].Y, warzones[casewarloc].Z, 100f, 1, 1, 1,1);
 
-            nego = World.CreateBlip(warzones[casewarloc]); nego.Sprite = BlipSprite.Rampage; nego.Color = BlipColor.Red;
+            warblip = World.CreateBlip(warzones[casewarloc]); warblip.Sprite = BlipSprite.Rampage; warblip.Color = BlipColor.Red;
 
-            negospawned = true;
+            warblipspawned = true;
         }
 
         if(gangwarready&&!warstart&&World.GetDistance(playerPed.Position, warzones[casewarloc])<20f)

@@ -23,7 +23,7 @@ public partial class ArmsTrafficking : Script
 
         // Collects the top-level entries in display order. They are added to Firearms in one pass
         // at the end, so the order of the Add calls below is the order the player sees.
-        List<UIMenuItem> Firearms1 = new List<UIMenuItem>();
+        List<UIMenuItem> firearmsItems = new List<UIMenuItem>();
 
         // Ammo //
         var Ammo = new UIMenuItem("Ammunitions", "Buy ammo for all of your firearms.");
@@ -143,13 +143,13 @@ public partial class ArmsTrafficking : Script
         // does.
         AmmoM.ControlDisablingEnabled = false;
         Firearms.BindMenuToItem(AmmoM, Ammo);
-        Firearms1.Add(Ammo);
+        firearmsItems.Add(Ammo);
 
 
         // melee //
         var MeleeW = new UIMenuItem("Melee", "For all your brutal closerange combats.");
         var MeleeM = new UIMenu("Melee", fstock);
-        List<UIMenuItem> mwdr = new List<UIMenuItem>();
+        List<UIMenuItem> meleeweapons = new List<UIMenuItem>();
 
         // Melee prices are written three times: in the label, in the description and as the
         // BuyMelee argument.
@@ -158,68 +158,68 @@ public partial class ArmsTrafficking : Script
         {
             BuyMelee("WEAPON_KNUCKLE", 1000);
         };
-        mwdr.Add(Knuckle);
+        meleeweapons.Add(Knuckle);
 
         var Baton = new UIMenuItem("Baton" + "     $5", "A common baton. $5");
         Baton.Activated += (sender, args) =>
         {
             BuyMelee("WEAPON_BAT", 5);
         };
-        mwdr.Add(Baton);
+        meleeweapons.Add(Baton);
 
         var Knife = new UIMenuItem("Knife" + "     $50", "Carbon steel blade. $50");
         Knife.Activated += (sender, args) =>
         {
             BuyMelee("WEAPON_KNIFE", 50);
         };
-        mwdr.Add(Knife);
+        meleeweapons.Add(Knife);
 
         var GolfClub = new UIMenuItem("Golf Club" + "     $5", "A common golf club. $5");
         GolfClub.Activated += (sender, args) =>
         {
             BuyMelee("WEAPON_GOLFCLUB", 5);
         };
-        mwdr.Add(GolfClub);
+        meleeweapons.Add(GolfClub);
 
         var Hammer = new UIMenuItem("Hammer" + "     $10", "A common hammer. $10");
         Hammer.Activated += (sender, args) =>
         {
             BuyMelee("WEAPON_HAMMER", 10);
         };
-        mwdr.Add(Hammer);
+        meleeweapons.Add(Hammer);
 
         var Nightsticks = new UIMenuItem("Nightstick" + "     $50", "A nightstick found on a dead officer near Sandy Shores. $50");
         Nightsticks.Activated += (sender, args) =>
         {
             BuyMelee("WEAPON_NIGHTSTICK", 50);
         };
-        mwdr.Add(Nightsticks);
+        meleeweapons.Add(Nightsticks);
         var Crowbar = new UIMenuItem("Crowbar" + "     $5", "Found around the downtown LS custom. $5");
         Crowbar.Activated += (sender, args) =>
         {
             BuyMelee("WEAPON_CROWBAR", 5);
         };
-        mwdr.Add(Crowbar);
+        meleeweapons.Add(Crowbar);
 
         var Dagger = new UIMenuItem("Dagger" + "     $50", "An antique blade kept by a rich man recently found dead. $50");
         Dagger.Activated += (sender, args) =>
         {
             BuyMelee("WEAPON_DAGGER", 50);
         };
-        mwdr.Add(Dagger);
+        meleeweapons.Add(Dagger);
 
         var Hatchet = new UIMenuItem("Hatchet" + "     $120", "An unfortunately-cannot-be-thrown hatchet. $120");
         Hatchet.Activated += (sender, args) =>
         {
             BuyMelee("WEAPON_HATCHET", 120);
         };
-        mwdr.Add(Hatchet);
+        meleeweapons.Add(Hatchet);
 
         // chance is a single field reused by every category, so it must be empty before wepChance
         // fills it for this list.
         chance.Clear();
-        wepChance(mwdr.Count);
-        // chance and mwdr are walked in step, with one flag per item at the same index. Removing
+        wepChance(meleeweapons.Count);
+        // chance and meleeweapons are walked in step, with one flag per item at the same index. Removing
         // from both lists shifts later entries down by one, so idx-- makes the next pass read the
         // same slot again. Example: flags true,false,false,true on Knuckle, Baton, Knife, Golf
         // Club keep Knuckle and Golf Club. If every flag is false, the submenu is still built and
@@ -228,7 +228,7 @@ public partial class ArmsTrafficking : Script
         {
             if (!chance[idx])
             {
-                mwdr.RemoveAt(idx);
+                meleeweapons.RemoveAt(idx);
                 chance.RemoveAt(idx);
                 idx--;
             }
@@ -237,14 +237,14 @@ public partial class ArmsTrafficking : Script
         // wepChance is called without a Clear of its own, and each block depends on the Clear that
         // ended the block before it.
         chance.Clear();
-        foreach (UIMenuItem m in mwdr)
+        foreach (UIMenuItem m in meleeweapons)
         {
             MeleeM.AddItem(m);
         }
         MeleeM.RefreshIndex();
         _pool.Add(MeleeM);
         Firearms.BindMenuToItem(MeleeM, MeleeW);
-        Firearms1.Add(MeleeW);
+        firearmsItems.Add(MeleeW);
 
         //handgun//
         var HandGunsw = new UIMenuItem("Handguns", "Small arms, easy kill, easy escape.");
@@ -337,7 +337,7 @@ public partial class ArmsTrafficking : Script
 
         _pool.Add(HandGunsm);
         Firearms.BindMenuToItem(HandGunsm, HandGunsw);
-        Firearms1.Add(HandGunsw);
+        firearmsItems.Add(HandGunsw);
 
         //subMG//
         var MicroSMG = new UIMenuItem("Sub-Machine Guns", "Lighweight, low recoil, and incredible firerate. close to mid range beast.");
@@ -401,7 +401,7 @@ public partial class ArmsTrafficking : Script
 
         _pool.Add(MicroSMGm);
         Firearms.BindMenuToItem(MicroSMGm, MicroSMG);
-        Firearms1.Add(MicroSMG);
+        firearmsItems.Add(MicroSMG);
 
 
 
@@ -465,7 +465,7 @@ public partial class ArmsTrafficking : Script
         ShotGunsM.RefreshIndex();
         _pool.Add(ShotGunsM);
         Firearms.BindMenuToItem(ShotGunsM, ShotGuns);
-        Firearms1.Add(ShotGuns);
+        firearmsItems.Add(ShotGuns);
 
         //assault//
         var AssultR = new UIMenuItem("Assault Rifles", "Versatile rifles that can adapt to most situations.");
@@ -526,7 +526,7 @@ public partial class ArmsTrafficking : Script
 
         _pool.Add(AssultRM);
         Firearms.BindMenuToItem(AssultRM, AssultR);
-        Firearms1.Add(AssultR);
+        firearmsItems.Add(AssultR);
 
         //sniper rifle//
         var SniperRifles = new UIMenuItem("Sniper Rifles", "Long-range rifles best for picking off targets from very far away.");
@@ -575,7 +575,7 @@ public partial class ArmsTrafficking : Script
 
         _pool.Add(SniperRiflesm);
         Firearms.BindMenuToItem(SniperRiflesm, SniperRifles);
-        Firearms1.Add(SniperRifles);
+        firearmsItems.Add(SniperRifles);
 
         //MG//
         var MachineGuns = new UIMenuItem("Machine Guns", "Monster spraying machines, provides suppressive fire in battles. Combined damage, capacity, range and suppression.");
@@ -622,7 +622,7 @@ public partial class ArmsTrafficking : Script
 
         _pool.Add(MachineGunsm);
         Firearms.BindMenuToItem(MachineGunsm, MachineGuns);
-        Firearms1.Add(MachineGuns);
+        firearmsItems.Add(MachineGuns);
 
         //launchers//
         var lc = new UIMenuItem("Launchers", "What Lester called a newb tube, insane power per rocket. It launches not only rockets, but also your targets.");
@@ -676,7 +676,7 @@ public partial class ArmsTrafficking : Script
 
         _pool.Add(lcm);
         Firearms.BindMenuToItem(lcm, lc);
-        Firearms1.Add(lc);
+        firearmsItems.Add(lc);
 
         //thrown//
         var tw = new UIMenuItem("Thrown", "Various objects that do more than they look, including a beer bottle, both green and red coke cans, a steel ball, a steel pencil box with a blinking LED, and a plastic lego brick.");
@@ -698,12 +698,12 @@ public partial class ArmsTrafficking : Script
             BuyMelee("WEAPON_SMOKEGRENADE", 750);
         };
         throwns.Add(GasGrenade);
-        string iggo = "Not a question, dude. Get the VIP first";
+        string incendiaryText = "Not a question, dude. Get the VIP first";
         // The description is chosen once, when the menu is built. Gaining or losing the incendiary
         // later does not change this text until the menu is rebuilt.
         if (Function.Call<bool>(Hash.HAS_PED_GOT_WEAPON, playerPed, Function.Call<int>(Hash.GET_HASH_KEY, "WEAPON_INCENDIARY")))
-            iggo = "An enhanced incendiary device used by law enforcements. VIP only.";
-        var Incendiary = new UIMenuItem("Incendiary x5" + "  $750", iggo);
+            incendiaryText = "An enhanced incendiary device used by law enforcements. VIP only.";
+        var Incendiary = new UIMenuItem("Incendiary x5" + "  $750", incendiaryText);
         Incendiary.Activated += (sender, args) =>
         {
             // Checked again at selection time. For a player without the incendiary, nothing
@@ -765,7 +765,7 @@ public partial class ArmsTrafficking : Script
         tc.RefreshIndex();
         _pool.Add(tc);
         Firearms.BindMenuToItem(tc, tw);
-        Firearms1.Add(tw);
+        firearmsItems.Add(tw);
 
         //sell weapons//
         var ss = new UIMenuItem("Sell Weapons", "sell unwanted weapons now!");
@@ -805,14 +805,14 @@ public partial class ArmsTrafficking : Script
         // complete.
         _pool.Add(sell);
         Firearms.BindMenuToItem(sell, ss);
-        Firearms1.Add(ss);
+        firearmsItems.Add(ss);
 
 
 
 
         // Category entries reach Firearms only now, with Sell Weapons last, because it was the
-        // last one added to Firearms1.
-        foreach (UIMenuItem f in Firearms1)
+        // last one added to firearmsItems.
+        foreach (UIMenuItem f in firearmsItems)
         {
             Firearms.AddItem(f);
         }

@@ -11,7 +11,7 @@ using NativeUI;
 
 public partial class ArmsTrafficking : Script
 {
-    Blip nego;
+    Blip warblip;
     Ped boss;
     Ped boss2;
     int Enemygroup;
@@ -150,8 +150,8 @@ public partial class ArmsTrafficking : Script
         // The toggle only stores its state in autodeploy; the timed deploy reads that flag.
         toggle.Changed += (sender, args) => { autodeploy = toggle.Checked; };
         items.Add(toggle);
-        MenuButton boxing = new MenuButton("Drunken Punk 50", "health 100 accuracy 5 \ndamage 15 firerate semi");
-        boxing.Activated += (sender, args) =>
+        MenuButton button = new MenuButton("Drunken Punk 50", "health 100 accuracy 5 \ndamage 15 firerate semi");
+        button.Activated += (sender, args) =>
         {
             if (canfriendlydeploy == true)
             {
@@ -164,9 +164,9 @@ public partial class ArmsTrafficking : Script
             }
             else UI.Notify("not available");
         };
-        items.Add(boxing);
-        boxing = new MenuButton("Assault 700", "health 490 accuracy 31 \ndamage 35 firerate burst");
-        boxing.Activated += (sender, args) =>
+        items.Add(button);
+        button = new MenuButton("Assault 700", "health 490 accuracy 31 \ndamage 35 firerate burst");
+        button.Activated += (sender, args) =>
         {
             if (canfriendlydeploy == true)
             {
@@ -177,9 +177,9 @@ public partial class ArmsTrafficking : Script
             }
             else UI.Notify("not available");
         };
-        items.Add(boxing);
-        boxing = new MenuButton("Tactical 420", "health 370 accuracy 15  \ndamage 15 firerate 90");
-        boxing.Activated += (sender, args) =>
+        items.Add(button);
+        button = new MenuButton("Tactical 420", "health 370 accuracy 15  \ndamage 15 firerate 90");
+        button.Activated += (sender, args) =>
         {
             if (canfriendlydeploy == true)
             {
@@ -190,9 +190,9 @@ public partial class ArmsTrafficking : Script
             }
             else UI.Notify("not available");
         };
-        items.Add(boxing);
-        boxing = new MenuButton("Gunner 650", "health 600 accuracy 10  \ndamage 60 firerate 65");
-        boxing.Activated += (sender, args) =>
+        items.Add(button);
+        button = new MenuButton("Gunner 650", "health 600 accuracy 10  \ndamage 60 firerate 65");
+        button.Activated += (sender, args) =>
         {
             if (canfriendlydeploy == true)
             {
@@ -203,9 +203,9 @@ public partial class ArmsTrafficking : Script
             }
             else UI.Notify("not available");
         };
-        items.Add(boxing);
-        boxing = new MenuButton("Sniper 800", "health 300 accuracy 45 \ndamage 80 firerate single");
-        boxing.Activated += (sender, args) =>
+        items.Add(button);
+        button = new MenuButton("Sniper 800", "health 300 accuracy 45 \ndamage 80 firerate single");
+        button.Activated += (sender, args) =>
         {
             if (canfriendlydeploy == true)
             {
@@ -216,9 +216,9 @@ public partial class ArmsTrafficking : Script
             }
             else UI.Notify("not available");
         };
-        items.Add(boxing);
-        boxing = new MenuButton("Heavy 1500", "health 600 accuracy 15 \ndamage 100 firerate 100/sing.");
-        boxing.Activated += (sender, args) =>
+        items.Add(button);
+        button = new MenuButton("Heavy 1500", "health 600 accuracy 15 \ndamage 100 firerate 100/sing.");
+        button.Activated += (sender, args) =>
         {
             if (canfriendlydeploy == true)
             {
@@ -229,9 +229,9 @@ public partial class ArmsTrafficking : Script
             }
             else UI.Notify("not available");
         };
-        items.Add(boxing);
-        boxing = new MenuButton("Super Soldier 8000", "health 999 accuracy 95 \ndamage 65~100 firerate 60~90");
-        boxing.Activated += (sender, args) =>
+        items.Add(button);
+        button = new MenuButton("Super Soldier 8000", "health 999 accuracy 95 \ndamage 65~100 firerate 60~90");
+        button.Activated += (sender, args) =>
         {
             // This item alone also requires money of at least 8000 before deploying.
             if (canfriendlydeploy == true && money >= 8000)
@@ -243,16 +243,16 @@ public partial class ArmsTrafficking : Script
             }
             else UI.Notify("not available");
         };
-        items.Add(boxing);
-        boxing = new MenuButton("Random -", "health - accuracy - \ndamage - firerate -");
-        boxing.Activated += (sender, args) =>
+        items.Add(button);
+        button = new MenuButton("Random -", "health - accuracy - \ndamage - firerate -");
+        button.Activated += (sender, args) =>
         {
             if (canfriendlydeploy == true)
             {
-                Random nak = new Random();
+                Random rand = new Random();
                 // Next(0, 151) yields 0 to 150. The first four ranges hold 31 values each (0-30,
                 // 31-60, 61-90, 91-120), and the heavy gets the remaining 121-150, 30 values.
-                int f = nak.Next(0, 151);
+                int f = rand.Next(0, 151);
                 if (f < 31)
                 {
                     SpawnAssault(1, Friend);
@@ -287,12 +287,12 @@ public partial class ArmsTrafficking : Script
             }
             else UI.Notify("not available");
         };
-        items.Add(boxing);
-        boxing = new MenuButton("Close Menu");
-        boxing.Activated += (sender, args) => { CloseMenus(); isdeployopen = false; };
-        items.Add(boxing);
-        boxing = new MenuButton("Quit the gangwar");
-        boxing.Activated += (sender, args) =>
+        items.Add(button);
+        button = new MenuButton("Close Menu");
+        button.Activated += (sender, args) => { CloseMenus(); isdeployopen = false; };
+        items.Add(button);
+        button = new MenuButton("Quit the gangwar");
+        button.Activated += (sender, args) =>
         {
             // Menus are closed first so no deploy button can fire while the war is being torn
             // down.
@@ -330,7 +330,7 @@ public partial class ArmsTrafficking : Script
             warstop = false;
             end();
         };
-        items.Add(boxing);
+        items.Add(button);
         // The menu is built again on each call; the buttons capture the class fields, so a deploy
         // uses the money and zone current at the time it is pressed.
         soldiermenu = new GTA.Menu("DEPLOY", items.ToArray());
@@ -564,14 +564,14 @@ public partial class ArmsTrafficking : Script
         ph.Accuracy = 15;
         // The weapon index is kept so firing pattern and accuracy can be matched to it: 0 is the
         // minigun, 1 the RPG, 2 the grenade launcher.
-        int was = rando1.Next(0, 3);
-        ph.Weapons.Give(westor[was], 5000, true, true);
-        if (was == 0)
+        int weaponIndex = rando1.Next(0, 3);
+        ph.Weapons.Give(westor[weaponIndex], 5000, true, true);
+        if (weaponIndex == 0)
         {
             ph.FiringPattern = FiringPattern.BurstFireMicro;
             ph.Accuracy = 7;
         }
-        else if (was == 1)
+        else if (weaponIndex == 1)
         {
             ph.FiringPattern = FiringPattern.SingleShot;
             ph.Accuracy = 22;
